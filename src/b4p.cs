@@ -814,14 +814,15 @@ namespace Telnorel
 
         tdRunning = System.Threading.Thread.CurrentThread;
 
-        // CodeBase is a URI-like path. After GetDirectoryName the prefix "file:\" is left on the
-        // front, and it is cut off below. For example, "file:\\Program Files\\App" becomes
-        // "\\Program Files\\App".
+        // CodeBase is a URI-like path. After GetDirectoryName the prefix "file:\" (under Mono
+        // "file:/") is left on the front, and it is cut off below, keeping Mono's "/" as the root.
+        // For example, "file:\\Program Files\\App" becomes "\\Program Files\\App", and
+        // "file:/opt/app" becomes "/opt/app".
         b4pdir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
         cPPC = "true";
-        if (b4pdir.StartsWith(@"file:\"))
+        if (b4pdir.StartsWith(@"file:\") || b4pdir.StartsWith("file:/"))
         {
-          b4pdir = b4pdir.Remove(0, 6);
+          b4pdir = b4pdir.Remove(0, b4pdir[5] == '/' ? 5 : 6);
           // cPPC stays "true" unless the code runs from a file path on a platform that is not CE.
           // It chooses the About text, full-screen mode and the tray icon.
           if (Environment.OSVersion.Platform != PlatformID.WinCE)
@@ -2677,10 +2678,11 @@ namespace Telnorel
             var_tem = (var_tem) + ("LMST: ") + ((var_lmst == "" ? 0 : double.Parse(var_lmst, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_lmst == "" ? 0 : double.Parse(var_lmst, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + ("\r\n");
             var_tem = (var_tem) + ("LTST: ") + ((var_ltst == "" ? 0 : double.Parse(var_ltst, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_ltst == "" ? 0 : double.Parse(var_ltst, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + ("\r\n");
             // mm:ss is used for EOT and light time, which are shown in minutes. A value of an hour
-            // or more would wrap in this format.
+            // or more would wrap in this format. EOT is often negative, so its size is formatted and
+            // its sign put in front.
             timeFormat = ("mm:ss").Replace("M", "m").Replace("S", "s").Replace("T", "t");
             var_tem = (var_tem) + ("Ls: ") + (((var_ls == "" ? 0 : double.Parse(var_ls, cul)) * (var_rad == "" ? 0 : double.Parse(var_rad, cul))).ToString("N4".Replace("m", "M").ToLower(cul), cul)) + ("°".ToString(cul)) + ("\r\n");
-            var_tem = (var_tem) + ("EOT: ") + ((new System.DateTime((long)((var_eot == "" ? 0 : double.Parse(var_eot, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + (" min") + ("\r\n");
+            var_tem = (var_tem) + ("EOT: ") + ((var_eot.StartsWith("-") ? "-" : "") + (new System.DateTime((long)(Math.Abs(var_eot == "" ? 0 : double.Parse(var_eot, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + (" min") + ("\r\n");
             var_tem = (var_tem) + ("OWLT: ") + ((new System.DateTime((long)((var_lt == "" ? 0 : double.Parse(var_lt, cul)) * (var_rad == "" ? 0 : double.Parse(var_rad, cul)) / 15 * 3600000 * 10000)).ToString(timeFormat, cul))) + (" min") + ("\r\n");
             var_tem = (var_tem) + ("Distance: ") + ((var_re == "" ? 0 : double.Parse(var_re, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" AU") + ("\r\n");
           }

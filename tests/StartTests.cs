@@ -1,0 +1,37 @@
+using System.Collections;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Xunit;
+
+namespace B4pTests
+{
+  [Collection("ui")]
+  public class StartTests
+  {
+    [Fact]
+    public void StartShowsPhoenixAndTheTimeMoves()
+    {
+      using (ProgramRun p = new ProgramRun())
+      {
+        Assert.Equal("Mission Clock 1.09", p.Ui(() => p.Main.Text));
+        Assert.Equal("PHOENIX", p.Text("_labmis"));
+        Assert.Equal("Long: 125.75155°W\r\nLat: 68.21878°N", p.Text("_labrover"));
+        Assert.Matches(new Regex(@"^SOL \d{4}$"), p.Text("_imgbuttsol"));
+        Assert.Equal("MSNT", p.Text("_imgbutttime"));
+        Assert.StartsWith("Time on Mars", p.Text("_lab"));
+        string time = p.Text("_imgbuttmt");
+        Assert.Matches(new Regex(@"^\d\d:\d\d:\d\d$"), time);
+        ProgramRun.WaitUntil(() => p.Text("_imgbuttmt") != time, 2500);
+      }
+    }
+
+    [Fact]
+    public void ClosingTheMainWindowEndsTheProgram()
+    {
+      ProgramRun p = new ProgramRun();
+      p.Ui(() => p.Main.Close());
+      Assert.True(p.Thread.Join(10000));
+      Assert.Empty((Hashtable)ProgramRun.Field(p.Host, "htControls"));
+    }
+  }
+}
