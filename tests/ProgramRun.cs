@@ -66,7 +66,7 @@ namespace B4pTests
 
     public string Text(string control)
     {
-      return Ui(() => ((Control)Field(Host, control)).Text);
+      return Ui(() => Field(Host, control) is MenuItem ? ((MenuItem)Field(Host, control)).Text : ((Control)Field(Host, control)).Text);
     }
 
     public void Click(string menu)
