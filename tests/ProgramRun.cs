@@ -95,7 +95,7 @@ namespace B4pTests
       WaitFor(() => f() ? "" : null, ms);
     }
 
-    /// <summary>Answers the open message box with a button, as a user would; returns its text.</summary>
+    /// <summary>Answers the open message box with a button, as a user would; returns its message.</summary>
     public static string Answer(string button)
     {
       Form box = WaitFor(() => Array.Find(OpenForms(), f => f.GetType().Name == "MessageBoxForm" && f.Visible));
@@ -104,7 +104,7 @@ namespace B4pTests
         foreach (Control c in box.Controls)
           if (c is Button && c.Text.Replace("&", "") == button)
             ((Button)c).PerformClick();
-        return box.Text;
+        return (string)Field(box, "msgbox_text");
       }));
     }
 
