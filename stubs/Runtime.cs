@@ -92,14 +92,17 @@ namespace Telnorel.EnhancedControls
       ei.AddEventHandler(o, Delegate.CreateDelegate(ei.EventHandlerType, handler.Target, handler.Method));
     }
 
-    /// <summary>Runs the sub if the program has one; a mouse event passes x and y as strings.</summary>
+    /// <summary>
+    /// Runs the sub if the program has one. A sub with parameters (MouseDown) gets the mouse's x
+    /// and y as strings; a click by mouse carries them too, but its sub takes none.
+    /// </summary>
     internal void Raise(string subName, EventArgs e)
     {
       Delegate sub = (Delegate)host.htSubs[subName.ToLower(b4p.cul)];
       if (sub == null)
         return;
       MouseEventArgs m = e as MouseEventArgs;
-      sub.DynamicInvoke(m == null ? new object[0] : new object[] { m.X.ToString(b4p.cul), m.Y.ToString(b4p.cul) });
+      sub.DynamicInvoke(sub.Method.GetParameters().Length == 0 ? new object[0] : new object[] { m.X.ToString(b4p.cul), m.Y.ToString(b4p.cul) });
     }
   }
 

@@ -13,7 +13,13 @@ namespace B4pTests
   {
     static readonly CultureInfo cul = CultureInfo.InvariantCulture;
 
-    /// <summary>A tap on a control or form, raised as Windows Forms raises it.</summary>
+    /// <summary>A tap on a control: Windows Forms raises Click with the mouse's place.</summary>
+    static void Tap(object control)
+    {
+      Raise(control, "OnClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+    }
+
+    /// <summary>An event of a control or form, raised as Windows Forms raises it.</summary>
     static void Raise(object control, string method, EventArgs e)
     {
       typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
@@ -33,13 +39,13 @@ namespace B4pTests
         Assert.Equal("SPIRIT", p.Text("_labmis"));
         Assert.Equal("Long: 184.52150°W\r\nLat: -14.75420°N", p.Text("_labrover"));
         Assert.False(p.Ui(() => ((MenuItem)ProgramRun.Field(p.Host, "_mnuchart")).Enabled || ((MenuItem)ProgramRun.Field(p.Host, "_mnuweather")).Enabled));
-        p.Ui(() => Raise(ProgramRun.Field(p.Host, "_image1"), "OnClick", EventArgs.Empty));
+        p.Ui(() => Tap(ProgramRun.Field(p.Host, "_image1")));
         Assert.Equal("OPPORTUNITY", p.Text("_labmis"));
         Assert.Equal("Long: 5.52580°W\r\nLat: -1.94830°N", p.Text("_labrover"));
-        p.Ui(() => Raise(ProgramRun.Field(p.Host, "_image1"), "OnClick", EventArgs.Empty));
+        p.Ui(() => Tap(ProgramRun.Field(p.Host, "_image1")));
         Assert.Equal("PHOENIX", p.Text("_labmis"));
         Assert.True(p.Ui(() => ((MenuItem)ProgramRun.Field(p.Host, "_mnuchart")).Enabled && ((MenuItem)ProgramRun.Field(p.Host, "_mnuweather")).Enabled));
-        p.Ui(() => Raise(ProgramRun.Field(p.Host, "_image1"), "OnClick", EventArgs.Empty));
+        p.Ui(() => Tap(ProgramRun.Field(p.Host, "_image1")));
         Assert.Equal("SPIRIT", p.Text("_labmis"));
       }
     }
@@ -68,11 +74,11 @@ namespace B4pTests
     {
       using (ProgramRun p = new ProgramRun())
       {
-        p.Ui(() => Raise(ProgramRun.Field(p.Host, "_lab"), "OnClick", EventArgs.Empty));
+        p.Ui(() => Tap(ProgramRun.Field(p.Host, "_lab")));
         string panel = p.Text("_lab");
         Assert.StartsWith("Sun longitude: ", panel);
         Assert.Contains("\r\nEarth azimuth: ", panel);
-        p.Ui(() => Raise(ProgramRun.Field(p.Host, "_lab"), "OnClick", EventArgs.Empty));
+        p.Ui(() => Tap(ProgramRun.Field(p.Host, "_lab")));
         Assert.StartsWith("Time on Mars : ", p.Text("_lab"));
       }
     }
