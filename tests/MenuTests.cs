@@ -27,7 +27,7 @@ namespace B4pTests
 
     static bool Near(Color c, int grey)
     {
-      return Math.Abs(c.R - grey) < 8 && Math.Abs(c.G - grey) < 8 && Math.Abs(c.B - grey) < 8;
+      return ProgramRun.Near(c, Color.FromArgb(grey, grey, grey));
     }
 
     [Fact]

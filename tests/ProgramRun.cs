@@ -80,6 +80,12 @@ namespace B4pTests
       return Ui(() => ((Bitmap)Field(Field(Host, form), "layer")).GetPixel(x, y));
     }
 
+    /// <summary>The same colour but for what a JPEG loses.</summary>
+    public static bool Near(Color c, Color expected)
+    {
+      return Math.Abs(c.R - expected.R) < 8 && Math.Abs(c.G - expected.G) < 8 && Math.Abs(c.B - expected.B) < 8;
+    }
+
     public static T WaitFor<T>(Func<T> f, int ms = 5000) where T : class
     {
       DateTime end = DateTime.Now.AddMilliseconds(ms);
