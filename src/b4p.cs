@@ -1104,7 +1104,7 @@ namespace Telnorel
           ((System.String[,])var_site)[2, 2] = "47776" + "";
           ((System.String[,])var_site)[2, 3] = ((-8d)).ToString(cul) + "";
           ((System.String[,])var_site)[2, 4] = "3.62" + "";
-          // The zone text comes back as "+hh.mm". This field must be set before var_jd below and
+          // The zone text comes back as decimal hours, "+hh.hh". This field must be set before var_jd below and
           // before the display subs subtract it from local time.
           var_zt = _gettimezone() + "";
           _mnuzt.Text = "Device ZT: " + var_zt + "H";
@@ -1977,8 +1977,8 @@ namespace Telnorel
     }
 
     /// <summary>
-    /// Reads the device UTC offset as "+hh.mm". timeFormat is switched to "zzz" only for this call
-    /// and set back afterwards, because the display subs read it.
+    /// Reads the device UTC offset as signed decimal hours, "+hh.hh". timeFormat is switched to "zzz"
+    /// only for this call and set back afterwards, because the display subs read it.
     /// </summary>
     private System.String _gettimezone()
     {
@@ -1986,9 +1986,9 @@ namespace Telnorel
       {
         {
           timeFormat = ("zzz").Replace("M", "m").Replace("S", "s").Replace("T", "t");
-          // ":" becomes "." so the text parses as a number. For example, "+05:30" becomes 5.30,
-          // which is read as 5.3 hours rather than 5.5.
-          var_zt = (System.DateTime.Now.ToString(timeFormat, cul)).Replace(":", ".") + "";
+          // The minutes are turned into a fraction of an hour so the text parses as a number.
+          // For example, "+05:30" becomes "+05.50", which is read as 5.5 hours.
+          var_zt = (System.TimeSpan.Parse(System.DateTime.Now.ToString(timeFormat, cul).TrimStart('+'), cul).TotalHours).ToString("+00.00;-00.00", cul) + "";
           timeFormat = ("HH:mm:ss").Replace("M", "m").Replace("S", "s").Replace("T", "t");
         }
         return var_zt;

@@ -55,7 +55,7 @@ namespace B4pTests
     {
       using (ProgramRun p = new ProgramRun())
       {
-        Assert.Equal("Device ZT: " + DateTime.Now.ToString("zzz", cul).Replace(":", ".") + "H", p.Text("_mnuzt"));
+        Assert.Equal("Device ZT: " + TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalHours.ToString("+00.00;-00.00", cul) + "H", p.Text("_mnuzt"));
         string[,] times = { { "_mnumtc", " MTC", "var_mtc" }, { "_mnulmzt", "LMZT", "var_lmzt" }, { "_mnulmst", "LMST", "var_lmst" }, { "_mnultst", "LTST", "var_ltst" }, { "_mnumission", "MSNT", "var_rmst" } };
         for (int i = 0; i < times.GetLength(0); i++)
         {
@@ -66,6 +66,28 @@ namespace B4pTests
           string[] shown = p.Ui(() => new[] { ((Control)ProgramRun.Field(p.Host, "_imgbuttmt")).Text, (string)ProgramRun.Field(p.Host, field) });
           Assert.Equal(new DateTime((long)(double.Parse(shown[1], cul) * 36000000000)).ToString("HH:mm:ss", cul), shown[0]);
         }
+      }
+    }
+
+    [Fact]
+    public void HalfHourZoneIsTakenOffLocalTimeAsHalfAnHour()
+    {
+      string tz = Environment.GetEnvironmentVariable("TZ");
+      Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+      TimeZoneInfo.ClearCachedData();
+      try
+      {
+        using (ProgramRun p = new ProgramRun())
+        {
+          Assert.Equal("Device ZT: +05.50H", p.Text("_mnuzt"));
+          // The Julian date must be that of UT: 0.2 h off is 0.0083 day.
+          Assert.InRange(double.Parse(p.Get<string>("var_jd"), cul) - (DateTime.UtcNow.Ticks / 864000000000d + 1721425.5), -0.0005, 0.0005);
+        }
+      }
+      finally
+      {
+        Environment.SetEnvironmentVariable("TZ", tz);
+        TimeZoneInfo.ClearCachedData();
       }
     }
 
