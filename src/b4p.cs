@@ -2526,6 +2526,8 @@ namespace Telnorel
         // locals and retry once in offline mode.
         if (nLocalStep > 0)
         {
+          // A response that was open when the step failed is closed before the retry.
+          if (_response != null && _response.Value != null) _response.Close();
           lastError = ex;
           err_getweatherimage = nLocalStep;
           localVars = new string[] {
