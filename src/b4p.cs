@@ -1104,7 +1104,7 @@ namespace Telnorel
           ((System.String[,])var_site)[2, 2] = "47776" + "";
           ((System.String[,])var_site)[2, 3] = ((-8d)).ToString(cul) + "";
           ((System.String[,])var_site)[2, 4] = "3.62" + "";
-          // The zone text comes back as decimal hours, "+hh.hh". This field must be set before var_jd below and
+          // The zone comes back in decimal hours. This field must be set before var_jd below and
           // before the display subs subtract it from local time.
           var_zt = _gettimezone() + "";
           _mnuzt.Text = "Device ZT: " + var_zt + "H";
@@ -1977,8 +1977,8 @@ namespace Telnorel
     }
 
     /// <summary>
-    /// Reads the device UTC offset as signed decimal hours, "+hh.hh". timeFormat is switched to "zzz"
-    /// only for this call and set back afterwards, because the display subs read it.
+    /// Reads the device UTC offset as signed decimal hours, "+hh.hh". timeFormat is switched to
+    /// "zzz" only for this call and set back afterwards, because the display subs read it.
     /// </summary>
     private System.String _gettimezone()
     {
