@@ -278,7 +278,7 @@ namespace Telnorel
         object o = de.Value;
         // The main form is left out here because it is the one already closing and driving this
         // call.
-        if (o is CEnhancedForm && o != (object)mainForm)
+        if (o is CEnhancedForm && o != mainForm)
         {
           ((CEnhancedForm)o).Close();
         }
@@ -855,9 +855,9 @@ namespace Telnorel
       {
         var_ver = "1.09" + "";
         var_au = "149597870.691" + "";
-        var_rad = ((double)(57.29577951308238)).ToString(cul) + "";
+        var_rad = (57.29577951308238).ToString(cul) + "";
         var_pi = "3.14159265358979" + "";
-        var_pi2 = ((double)(6.28318530717958)).ToString(cul) + "";
+        var_pi2 = (6.28318530717958).ToString(cul) + "";
         var_dst = "0" + "";
         // The selected display time is an index into var_tim: 0 MTC, 1 mission time, 2 LMZT, 3
         // LMST, 4 LTST. It starts at 1.
@@ -979,7 +979,7 @@ namespace Telnorel
           var_msg = (var_msg) + ("Special thanks to") + "\r\n";
           var_msg = (var_msg) + ("Jordan Example, NASA GISS,") + "\r\n";
           var_msg = (var_msg) + ("for his invaluable Mars24 Sunclock") + "\r\n";
-          _frmabout.drawImage((Graphics)_frmabout.graphics, Other.GetBitmapFromString(_imagelist1[7]), 20, 20);
+          _frmabout.drawImage(_frmabout.graphics, Other.GetBitmapFromString(_imagelist1[7]), 20, 20);
           _lababout.Text = var_msg + "";
           _frmabout.show();
         }
@@ -1066,7 +1066,7 @@ namespace Telnorel
           htControls.Add("_obj", _obj);
           if (!(CEnhancedObject.htShemotAzamim.Contains(_obj))) CEnhancedObject.htShemotAzamim.Add(_obj, "_obj");
           htControls.Remove("_args");
-          _args = new Door.ObjectArray((System.Int32)(1));
+          _args = new Door.ObjectArray(1);
           htControls.Add("_args", _args);
           if (!(CEnhancedObject.htShemotAzamim.Contains(_args))) CEnhancedObject.htShemotAzamim.Add(_args, "_args");
           htControls.Remove("_img");
@@ -1137,7 +1137,7 @@ namespace Telnorel
 
           // The weather cache folder must exist before _getweatherimage saves a file into it.
           // CreateDirectory does nothing if the folder is already there.
-          System.IO.Directory.CreateDirectory(System.IO.Path.Combine(b4pdir, (string)(b4pdir + @"\weather")));
+          System.IO.Directory.CreateDirectory(System.IO.Path.Combine(b4pdir, b4pdir + @"\weather"));
         }
         return "";
       }
@@ -1394,7 +1394,7 @@ namespace Telnorel
           // straight down.
           var_x = ((110 - Math.Sin(((((System.String[,])var_site)[2, 0] == "" ? 0 : double.Parse(((System.String[,])var_site)[2, 0], cul)) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))) * (var_h == "" ? 0 : double.Parse(var_h, cul)))).ToString(cul) + "";
           var_y = ((116 + Math.Cos(((((System.String[,])var_site)[2, 0] == "" ? 0 : double.Parse(((System.String[,])var_site)[2, 0], cul)) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))) * (var_h == "" ? 0 : double.Parse(var_h, cul)))).ToString(cul) + "";
-          _frmfull.drawImage((Graphics)_frmfull.graphics, Other.GetBitmapFromString("arctic240.jpg"), 0, 0, 320, 240);
+          _frmfull.drawImage(_frmfull.graphics, Other.GetBitmapFromString("arctic240.jpg"), 0, 0, 320, 240);
           _frmfull.circle(_frmfull.graphics, (int)(var_x == "" ? 0 : double.Parse(var_x, cul)), (int)(var_y == "" ? 0 : double.Parse(var_y, cul)), 7, Color.FromArgb(-1), false);
           _frmfull.circle(_frmfull.graphics, (int)(var_x == "" ? 0 : double.Parse(var_x, cul)), (int)(var_y == "" ? 0 : double.Parse(var_y, cul)), 2, Color.FromArgb(-65536), true);
           _frmfull.show();
@@ -1765,7 +1765,7 @@ namespace Telnorel
           }
           // Sol number from the mission start, floored and padded to 4 digits. For example, 12.7
           // gives "0012". A date before the start gives a negative number.
-          var_sol = ((int)Math.Floor((double)((var_mlt == "" ? 0 : double.Parse(var_mlt, cul)) - (var_mission_start == "" ? 0 : double.Parse(var_mission_start, cul))))).ToString(("D4").ToLower(cul), cul) + "";
+          var_sol = ((int)Math.Floor(((var_mlt == "" ? 0 : double.Parse(var_mlt, cul)) - (var_mission_start == "" ? 0 : double.Parse(var_mission_start, cul))))).ToString(("D4").ToLower(cul), cul) + "";
           // MTC hours come from the fractional part of MSD. For example, MSD 51000.25 gives 6.0 h.
           var_mtc = ((double.Parse(((var_msd == "" ? 0 : double.Parse(var_msd, cul)) * 24 % 24).ToString(cul), cul))).ToString(cul) + "";
           var_lmzt = _hrs((((var_mtc == "" ? 0 : double.Parse(var_mtc, cul)) + (var_mz == "" ? 0 : double.Parse(var_mz, cul)))).ToString(cul)) + "";
@@ -1923,7 +1923,7 @@ namespace Telnorel
     {
       try
       {
-        return ((var_x == "" ? 0 : double.Parse(var_x, cul)) - Math.Floor((double)((var_x == "" ? 0 : double.Parse(var_x, cul)) / 360)) * 360).ToString(cul) + "";
+        return ((var_x == "" ? 0 : double.Parse(var_x, cul)) - Math.Floor(((var_x == "" ? 0 : double.Parse(var_x, cul)) / 360)) * 360).ToString(cul) + "";
       }
       catch (Exception ex)
       {
@@ -1938,7 +1938,7 @@ namespace Telnorel
       try
       {
         {
-          Other.Shell((System.String)(@"\windows\iexplore.exe"), "http://downloads.mission-clock.example/phoenix/phoenix.cab");
+          Other.Shell(@"\windows\iexplore.exe", "http://downloads.mission-clock.example/phoenix/phoenix.cab");
         }
         return "";
       }
@@ -2050,24 +2050,24 @@ namespace Telnorel
       try
       {
         {
-          _frmmain.drawImage((Graphics)_frmmain.graphics, Other.GetBitmapFromString(_imagelist1[3]), 135, 15);
-          _frmmain.drawImage((Graphics)_frmmain.graphics, Other.GetBitmapFromString(_imagelist1[4]), 215, 15);
+          _frmmain.drawImage(_frmmain.graphics, Other.GetBitmapFromString(_imagelist1[3]), 135, 15);
+          _frmmain.drawImage(_frmmain.graphics, Other.GetBitmapFromString(_imagelist1[4]), 215, 15);
           if ((var_subsun.ToLower(cul) == "true"))
           {
             // Rounds the longitude to the nearest 10° to pick one of 36 images. For example, 354°
             // gives floor(35.9) = 35, and 356° gives 36 % 36 = 0, so the index never leaves 0..35.
-            _frmmain.drawImage((Graphics)_frmmain.graphics, Other.GetBitmapFromString(_imagelist2[(int)(System.Math.Floor((double.Parse((((var_sun_lon == "" ? 0 : double.Parse(var_sun_lon, cul)) / 10 + 0.5)).ToString(cul), cul))) % 36D)]), 227, 28, 282, 83);
-            _frmmain.drawString(_frmmain.graphics, ((var_sun_lon == "" ? 0 : double.Parse(var_sun_lon, cul)).ToString("N1".Replace("m", "M").ToLower(cul), cul)) + ("°".ToString(cul)), (float)8, 242, 50, 400, 400, Color.FromArgb(-1));
-            _frmmain.drawString(_frmmain.graphics, "Sun CM", (float)7, 240, 78, 400, 400, Color.FromArgb(-3750970));
+            _frmmain.drawImage(_frmmain.graphics, Other.GetBitmapFromString(_imagelist2[(int)(System.Math.Floor((double.Parse((((var_sun_lon == "" ? 0 : double.Parse(var_sun_lon, cul)) / 10 + 0.5)).ToString(cul), cul))) % 36D)]), 227, 28, 282, 83);
+            _frmmain.drawString(_frmmain.graphics, ((var_sun_lon == "" ? 0 : double.Parse(var_sun_lon, cul)).ToString("N1".Replace("m", "M").ToLower(cul), cul)) + ("°".ToString(cul)), 8, 242, 50, 400, 400, Color.FromArgb(-1));
+            _frmmain.drawString(_frmmain.graphics, "Sun CM", 7, 240, 78, 400, 400, Color.FromArgb(-3750970));
           }
           else
           {
-            _frmmain.drawImage((Graphics)_frmmain.graphics, Other.GetBitmapFromString(_imagelist2[(int)(System.Math.Floor((double.Parse((((var_cm == "" ? 0 : double.Parse(var_cm, cul)) / 10 + 0.5)).ToString(cul), cul))) % 36D)]), 227, 28, 282, 83);
-            _frmmain.drawString(_frmmain.graphics, ((var_cm == "" ? 0 : double.Parse(var_cm, cul)).ToString("N1".Replace("m", "M").ToLower(cul), cul)) + ("°".ToString(cul)), (float)8, 242, 50, 400, 400, Color.FromArgb(-1));
-            _frmmain.drawString(_frmmain.graphics, "Earth CM", (float)7, 238, 78, 400, 400, Color.FromArgb(-3750970));
+            _frmmain.drawImage(_frmmain.graphics, Other.GetBitmapFromString(_imagelist2[(int)(System.Math.Floor((double.Parse((((var_cm == "" ? 0 : double.Parse(var_cm, cul)) / 10 + 0.5)).ToString(cul), cul))) % 36D)]), 227, 28, 282, 83);
+            _frmmain.drawString(_frmmain.graphics, ((var_cm == "" ? 0 : double.Parse(var_cm, cul)).ToString("N1".Replace("m", "M").ToLower(cul), cul)) + ("°".ToString(cul)), 8, 242, 50, 400, 400, Color.FromArgb(-1));
+            _frmmain.drawString(_frmmain.graphics, "Earth CM", 7, 238, 78, 400, 400, Color.FromArgb(-3750970));
           }
-          _frmmain.drawImage((Graphics)_frmmain.graphics, Other.GetBitmapFromString(_imagelist1[5]), 135, 95);
-          _frmmain.drawImage((Graphics)_frmmain.graphics, Other.GetBitmapFromString(_imagelist1[6]), 215, 95);
+          _frmmain.drawImage(_frmmain.graphics, Other.GetBitmapFromString(_imagelist1[5]), 135, 95);
+          _frmmain.drawImage(_frmmain.graphics, Other.GetBitmapFromString(_imagelist1[6]), 215, 95);
           bool bExit = false;
           var_color = (var_seltime) + "";
           // Picks the hour value for the selected time. The loop runs once, as in the hard-key
@@ -2119,12 +2119,12 @@ namespace Telnorel
           timeFormat = ("tt").Replace("M", "m").Replace("S", "s").Replace("T", "t");
           // "tt" prints the AM/PM marker of the hour value, by building a DateTime from hours ×
           // 3600000 ms × 10000 ticks.
-          _frmmain.drawString(_frmmain.graphics, new System.DateTime((long)((var_tk == "" ? 0 : double.Parse(var_tk, cul)) * 3600000 * 10000)).ToString(timeFormat, cul) + "", (float)7, 167, 61, 400, 400, Color.FromArgb(-3750970));
-          _frmmain.drawString(_frmmain.graphics, (var_color) + "", (float)7, 164, 40, 400, 400, Color.FromArgb(-3750970));
+          _frmmain.drawString(_frmmain.graphics, new System.DateTime((long)((var_tk == "" ? 0 : double.Parse(var_tk, cul)) * 3600000 * 10000)).ToString(timeFormat, cul) + "", 7, 167, 61, 400, 400, Color.FromArgb(-3750970));
+          _frmmain.drawString(_frmmain.graphics, (var_color) + "", 7, 164, 40, 400, 400, Color.FromArgb(-3750970));
           // Hour-hand angle: 0.524 rad is about 30° per hour on a 12-hour face. The minute hand
           // uses the fractional hour × 2π, and the second hand uses that angle × 60.
           var_color = ((((var_tk == "" ? 0 : double.Parse(var_tk, cul))) * 0.524)).ToString(cul) + "";
-          var_t = ((((var_tk == "" ? 0 : double.Parse(var_tk, cul))) - Math.Floor((double)(var_tk == "" ? 0 : double.Parse(var_tk, cul)))) * (var_pi2 == "" ? 0 : double.Parse(var_pi2, cul))).ToString(cul) + "";
+          var_t = ((((var_tk == "" ? 0 : double.Parse(var_tk, cul))) - Math.Floor((var_tk == "" ? 0 : double.Parse(var_tk, cul)))) * (var_pi2 == "" ? 0 : double.Parse(var_pi2, cul))).ToString(cul) + "";
           var_tk = (((var_t == "" ? 0 : double.Parse(var_t, cul))) * 60).ToString(cul) + "";
           _frmmain.line(_frmmain.graphics, 175, 55, (int)(175 + Math.Sin((var_tk == "" ? 0 : double.Parse(var_tk, cul))) * 29), (int)(55 - Math.Cos((var_tk == "" ? 0 : double.Parse(var_tk, cul))) * 29), Color.FromArgb(-3750970), false, false);
           _frmmain.line(_frmmain.graphics, 175, 55, (int)(175 + Math.Sin((var_t == "" ? 0 : double.Parse(var_t, cul))) * 25), (int)(55 - Math.Cos((var_t == "" ? 0 : double.Parse(var_t, cul))) * 25), Color.FromArgb(-1), false, false);
@@ -2147,7 +2147,7 @@ namespace Telnorel
             {
               _frmmain.circle(_frmmain.graphics, 175, (int)(155 - (var_dn == "" ? 0 : double.Parse(var_dn, cul)) * 0.556), 4, Color.FromArgb(-256), true);
             }
-            _frmmain.drawString(_frmmain.graphics, (((int)(var_da == "" ? 0 : double.Parse(var_da, cul))).ToString("D3".ToLower(cul), cul)) + ("°".ToString(cul)), (float)7, 168, 158, 400, 400, Color.FromArgb(-1));
+            _frmmain.drawString(_frmmain.graphics, (((int)(var_da == "" ? 0 : double.Parse(var_da, cul))).ToString("D3".ToLower(cul), cul)) + ("°".ToString(cul)), 7, 168, 158, 400, 400, Color.FromArgb(-1));
           }
           else
           {
@@ -2165,7 +2165,7 @@ namespace Telnorel
             {
               _frmmain.circle(_frmmain.graphics, 175, (int)(155 - (var_edn == "" ? 0 : double.Parse(var_edn, cul)) * 0.556), 4, Color.FromArgb(-16711681), true);
             }
-            _frmmain.drawString(_frmmain.graphics, (((int)(var_eda == "" ? 0 : double.Parse(var_eda, cul))).ToString("D3".ToLower(cul), cul)) + ("°".ToString(cul)), (float)7, 168, 158, 400, 400, Color.FromArgb(-1));
+            _frmmain.drawString(_frmmain.graphics, (((int)(var_eda == "" ? 0 : double.Parse(var_eda, cul))).ToString("D3".ToLower(cul), cul)) + ("°".ToString(cul)), 7, 168, 158, 400, 400, Color.FromArgb(-1));
           }
           // 30 px per hour of EOT around x = 255, so a negative EOT draws to the left.
           _frmmain.line(_frmmain.graphics, 255, 115, (int)(255 + (var_eot == "" ? 0 : double.Parse(var_eot, cul)) * 30), 115, Color.FromArgb(-16711681), false, false);
@@ -2501,7 +2501,7 @@ namespace Telnorel
             _response.Value = _request.GetResponse();
             // The response stream is passed as the single constructor argument, so a Bitmap is
             // built straight from the downloaded bytes.
-            _args.SetObject((System.Int32)((1 - 1)), _response.GetStream());
+            _args.SetObject(0, _response.GetStream());
             _obj.CreateNew("System.Drawing.Bitmap" + Door.Object.System_Drawing, _args.Value);
             _response.Close();
             _imgweather.MyBitmap = Other.GetBitmapFromString(_obj.Value);
@@ -2512,8 +2512,8 @@ namespace Telnorel
             return "";
           }
           Cursor.Current = bool.Parse("false".ToLower(cul)) ? Cursors.WaitCursor : Cursors.Default;
-          ((int)MessageBox.Show((("Device is offline or service or current weather image not currently available.").Replace("/n", "\n")), ((" PMC").Replace("/n", "\n")), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1)).ToString(cul);
-          if ((File.Exists(Path.Combine(b4pdir, (System.String)(var_fn))).ToString(cul).ToLower(cul) == "true"))
+          MessageBox.Show((("Device is offline or service or current weather image not currently available.").Replace("/n", "\n")), ((" PMC").Replace("/n", "\n")), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
+          if ((File.Exists(Path.Combine(b4pdir, var_fn)).ToString(cul).ToLower(cul) == "true"))
           {
             _imgweather.MyBitmap = Other.GetBitmapFromString(var_fn);
           }
@@ -2673,7 +2673,7 @@ namespace Telnorel
             // Earth days since landing: local time moved to UT, minus the landing instant in
             // ticks, divided by ticks per day, plus 1 so that landing day counts as day 1.
             var_s = ((System.DateTime.Now.Ticks - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) * 3600000 * 10000 - (var_landed_on_mars == "" ? 0 : double.Parse(var_landed_on_mars, cul))) / 864000000000 + 1).ToString(cul) + "";
-            var_tem = (var_tem) + ("Time on Mars : ") + (Math.Floor((double)(var_s == "" ? 0 : double.Parse(var_s, cul))).ToString(cul)) + ("D ") + ((new System.DateTime((long)(System.DateTime.Now.Ticks - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) * 3600000 * 10000 - (var_landed_on_mars == "" ? 0 : double.Parse(var_landed_on_mars, cul)))).ToString(timeFormat, cul))) + ("\r\n") + "";
+            var_tem = (var_tem) + ("Time on Mars : ") + (Math.Floor((var_s == "" ? 0 : double.Parse(var_s, cul))).ToString(cul)) + ("D ") + ((new System.DateTime((long)(System.DateTime.Now.Ticks - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) * 3600000 * 10000 - (var_landed_on_mars == "" ? 0 : double.Parse(var_landed_on_mars, cul)))).ToString(timeFormat, cul))) + ("\r\n") + "";
             var_tem = (var_tem) + ("MSD: ") + ((var_msd == "" ? 0 : double.Parse(var_msd, cul)).ToString("F5".Replace("m", "M").ToLower(cul), cul)) + "\r\n";
             var_tem = (var_tem) + ("MTC: ") + ((var_mtc == "" ? 0 : double.Parse(var_mtc, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_mtc == "" ? 0 : double.Parse(var_mtc, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + ("\r\n");
             var_tem = (var_tem) + ("LMZT: ") + ((var_lmzt == "" ? 0 : double.Parse(var_lmzt, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_lmzt == "" ? 0 : double.Parse(var_lmzt, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + ("\r\n");
