@@ -1109,16 +1109,16 @@ namespace Telnorel
           var_zt = _gettimezone() + "";
           _mnuzt.Text = "Device ZT: " + var_zt + "H";
           dateFormat = ("dd/mm/yyyy").ToLower(cul).Replace("m", "M");
-          ((System.String[,])var_site)[0, 5] = ((Other.DateTimeParse("04/01/2004", dateFormat)) + (Other.DateTimeParse("04:35:00", timeFormat) % (24 * 36000000000) + (24 * 36000000000))).ToString(cul) + "";
-          ((System.String[,])var_site)[1, 5] = ((Other.DateTimeParse("25/01/2004", dateFormat)) + (Other.DateTimeParse("05:05:00", timeFormat) % (24 * 36000000000) + (24 * 36000000000))).ToString(cul) + "";
-          ((System.String[,])var_site)[2, 5] = ((Other.DateTimeParse("25/05/2008", dateFormat)) + (Other.DateTimeParse("23:53:36", timeFormat) % (24 * 36000000000) + (24 * 36000000000))).ToString(cul) + "";
+          ((System.String[,])var_site)[0, 5] = ((Other.DateTimeParse("04/01/2004", dateFormat)) + (Other.DateTimeParse("04:35:00", timeFormat) % TimeSpan.TicksPerDay + TimeSpan.TicksPerDay)).ToString(cul) + "";
+          ((System.String[,])var_site)[1, 5] = ((Other.DateTimeParse("25/01/2004", dateFormat)) + (Other.DateTimeParse("05:05:00", timeFormat) % TimeSpan.TicksPerDay + TimeSpan.TicksPerDay)).ToString(cul) + "";
+          ((System.String[,])var_site)[2, 5] = ((Other.DateTimeParse("25/05/2008", dateFormat)) + (Other.DateTimeParse("23:53:36", timeFormat) % TimeSpan.TicksPerDay + TimeSpan.TicksPerDay)).ToString(cul) + "";
           ((System.String[,])var_site)[0, 6] = "SPIRIT" + "";
           ((System.String[,])var_site)[1, 6] = "OPPORTUNITY" + "";
           ((System.String[,])var_site)[2, 6] = "PHOENIX" + "";
-          // Ticks are 100 ns units counted from 0001-01-01, so Ticks / 864000000000 gives days.
+          // Ticks are 100 ns units counted from 0001-01-01, so Ticks / TicksPerDay gives days.
           // Adding 1721425.5 gives the Julian date of that epoch, and subtracting the zone hours /
           // 24 moves local time to UT. For example, zone +2 takes 0.0833 day off.
-          var_jd = ((System.DateTime.Now.Ticks / 864000000000d + 1721425.5 - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) / 24)).ToString(cul) + "";
+          var_jd = ((System.DateTime.Now.Ticks / (double)TimeSpan.TicksPerDay + 1721425.5 - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) / 24)).ToString(cul) + "";
           // var_tt is computed once here and reused by _sunlongitude and _marslongitude on every
           // later tick.
           var_tt = _terrestialtime() + "";
@@ -1726,7 +1726,7 @@ namespace Telnorel
       try
       {
         {
-          var_jd = ((System.DateTime.Now.Ticks / 864000000000d + 1721425.5 - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) / 24)).ToString(cul) + "";
+          var_jd = ((System.DateTime.Now.Ticks / (double)TimeSpan.TicksPerDay + 1721425.5 - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) / 24)).ToString(cul) + "";
           // Here var_t is days since JD 2451545. _terrestialtime stores centuries in the same
           // field, so subs reading it between the two calls see the other unit.
           var_t = ((var_jd == "" ? 0 : double.Parse(var_jd, cul)) - 2451545).ToString(cul) + "";
@@ -2118,8 +2118,8 @@ namespace Telnorel
           var_color = (((System.String[])var_tim)[(int)(var_seltime == "" ? 0 : double.Parse(var_seltime, cul))]) + "";
           timeFormat = ("tt").Replace("M", "m").Replace("S", "s").Replace("T", "t");
           // "tt" prints the AM/PM marker of the hour value, by building a DateTime from hours ×
-          // 3600000 ms × 10000 ticks.
-          _frmmain.drawString(_frmmain.graphics, new System.DateTime((long)((var_tk == "" ? 0 : double.Parse(var_tk, cul)) * 3600000 * 10000)).ToString(timeFormat, cul) + "", 7, 167, 61, 400, 400, Color.FromArgb(-3750970));
+          // TicksPerHour.
+          _frmmain.drawString(_frmmain.graphics, new System.DateTime((long)((var_tk == "" ? 0 : double.Parse(var_tk, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul) + "", 7, 167, 61, 400, 400, Color.FromArgb(-3750970));
           _frmmain.drawString(_frmmain.graphics, (var_color) + "", 7, 164, 40, 400, 400, Color.FromArgb(-3750970));
           // Hour-hand angle: 0.524 rad is about 30° per hour on a 12-hour face. The minute hand
           // uses the fractional hour × 2π, and the second hand uses that angle × 60.
@@ -2628,35 +2628,35 @@ namespace Telnorel
             {
               // Fractional hours are turned into ticks so that DateTime formats them as HH:mm:ss.
               // For example, 6.5 h prints as 06:30:00.
-              _imgbuttmt.Text = ((new System.DateTime((long)((var_mtc == "" ? 0 : double.Parse(var_mtc, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + "";
+              _imgbuttmt.Text = ((new System.DateTime((long)((var_mtc == "" ? 0 : double.Parse(var_mtc, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + "";
               bExit = true;
             }
             else
             {
               if ((sz_0 == "1"))
               {
-                _imgbuttmt.Text = ((new System.DateTime((long)((var_rmst == "" ? 0 : double.Parse(var_rmst, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + "";
+                _imgbuttmt.Text = ((new System.DateTime((long)((var_rmst == "" ? 0 : double.Parse(var_rmst, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + "";
                 bExit = true;
               }
               else
               {
                 if ((sz_0 == "2"))
                 {
-                  _imgbuttmt.Text = ((new System.DateTime((long)((var_lmzt == "" ? 0 : double.Parse(var_lmzt, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + "";
+                  _imgbuttmt.Text = ((new System.DateTime((long)((var_lmzt == "" ? 0 : double.Parse(var_lmzt, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + "";
                   bExit = true;
                 }
                 else
                 {
                   if ((sz_0 == "3"))
                   {
-                    _imgbuttmt.Text = ((new System.DateTime((long)((var_lmst == "" ? 0 : double.Parse(var_lmst, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + "";
+                    _imgbuttmt.Text = ((new System.DateTime((long)((var_lmst == "" ? 0 : double.Parse(var_lmst, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + "";
                     bExit = true;
                   }
                   else
                   {
                     if ((sz_0 == "4"))
                     {
-                      _imgbuttmt.Text = ((new System.DateTime((long)((var_ltst == "" ? 0 : double.Parse(var_ltst, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + "";
+                      _imgbuttmt.Text = ((new System.DateTime((long)((var_ltst == "" ? 0 : double.Parse(var_ltst, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + "";
                       bExit = true;
                     }
                   }
@@ -2672,20 +2672,20 @@ namespace Telnorel
             timeFormat = ("HH:mm:ss").Replace("M", "m").Replace("S", "s").Replace("T", "t");
             // Earth days since landing: local time moved to UT, minus the landing instant in
             // ticks, divided by ticks per day, plus 1 so that landing day counts as day 1.
-            var_s = ((System.DateTime.Now.Ticks - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) * 3600000 * 10000 - (var_landed_on_mars == "" ? 0 : double.Parse(var_landed_on_mars, cul))) / 864000000000 + 1).ToString(cul) + "";
-            var_tem = (var_tem) + ("Time on Mars : ") + (Math.Floor((var_s == "" ? 0 : double.Parse(var_s, cul))).ToString(cul)) + ("D ") + ((new System.DateTime((long)(System.DateTime.Now.Ticks - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) * 3600000 * 10000 - (var_landed_on_mars == "" ? 0 : double.Parse(var_landed_on_mars, cul)))).ToString(timeFormat, cul))) + ("\r\n") + "";
+            var_s = ((System.DateTime.Now.Ticks - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) * TimeSpan.TicksPerHour - (var_landed_on_mars == "" ? 0 : double.Parse(var_landed_on_mars, cul))) / TimeSpan.TicksPerDay + 1).ToString(cul) + "";
+            var_tem = (var_tem) + ("Time on Mars : ") + (Math.Floor((var_s == "" ? 0 : double.Parse(var_s, cul))).ToString(cul)) + ("D ") + ((new System.DateTime((long)(System.DateTime.Now.Ticks - ((var_zt == "" ? 0 : double.Parse(var_zt, cul)) + (var_dst == "" ? 0 : double.Parse(var_dst, cul))) * TimeSpan.TicksPerHour - (var_landed_on_mars == "" ? 0 : double.Parse(var_landed_on_mars, cul)))).ToString(timeFormat, cul))) + ("\r\n") + "";
             var_tem = (var_tem) + ("MSD: ") + ((var_msd == "" ? 0 : double.Parse(var_msd, cul)).ToString("F5".Replace("m", "M").ToLower(cul), cul)) + "\r\n";
-            var_tem = (var_tem) + ("MTC: ") + ((var_mtc == "" ? 0 : double.Parse(var_mtc, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_mtc == "" ? 0 : double.Parse(var_mtc, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + ("\r\n");
-            var_tem = (var_tem) + ("LMZT: ") + ((var_lmzt == "" ? 0 : double.Parse(var_lmzt, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_lmzt == "" ? 0 : double.Parse(var_lmzt, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + ("\r\n");
-            var_tem = (var_tem) + ("LMST: ") + ((var_lmst == "" ? 0 : double.Parse(var_lmst, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_lmst == "" ? 0 : double.Parse(var_lmst, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + ("\r\n");
-            var_tem = (var_tem) + ("LTST: ") + ((var_ltst == "" ? 0 : double.Parse(var_ltst, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_ltst == "" ? 0 : double.Parse(var_ltst, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + ("\r\n");
+            var_tem = (var_tem) + ("MTC: ") + ((var_mtc == "" ? 0 : double.Parse(var_mtc, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_mtc == "" ? 0 : double.Parse(var_mtc, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + ("\r\n");
+            var_tem = (var_tem) + ("LMZT: ") + ((var_lmzt == "" ? 0 : double.Parse(var_lmzt, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_lmzt == "" ? 0 : double.Parse(var_lmzt, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + ("\r\n");
+            var_tem = (var_tem) + ("LMST: ") + ((var_lmst == "" ? 0 : double.Parse(var_lmst, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_lmst == "" ? 0 : double.Parse(var_lmst, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + ("\r\n");
+            var_tem = (var_tem) + ("LTST: ") + ((var_ltst == "" ? 0 : double.Parse(var_ltst, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" = ") + ((new System.DateTime((long)((var_ltst == "" ? 0 : double.Parse(var_ltst, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + ("\r\n");
             // mm:ss is used for EOT and light time, which are shown in minutes. A value of an hour
             // or more would wrap in this format. EOT is often negative, so its size is formatted and
             // its sign put in front.
             timeFormat = ("mm:ss").Replace("M", "m").Replace("S", "s").Replace("T", "t");
             var_tem = (var_tem) + ("Ls: ") + (((var_ls == "" ? 0 : double.Parse(var_ls, cul)) * (var_rad == "" ? 0 : double.Parse(var_rad, cul))).ToString("N4".Replace("m", "M").ToLower(cul), cul)) + ("°".ToString(cul)) + ("\r\n");
-            var_tem = (var_tem) + ("EOT: ") + ((var_eot.StartsWith("-") ? "-" : "") + (new System.DateTime((long)(Math.Abs(var_eot == "" ? 0 : double.Parse(var_eot, cul)) * 3600000 * 10000)).ToString(timeFormat, cul))) + (" min") + ("\r\n");
-            var_tem = (var_tem) + ("OWLT: ") + ((new System.DateTime((long)((var_lt == "" ? 0 : double.Parse(var_lt, cul)) * (var_rad == "" ? 0 : double.Parse(var_rad, cul)) / 15 * 3600000 * 10000)).ToString(timeFormat, cul))) + (" min") + ("\r\n");
+            var_tem = (var_tem) + ("EOT: ") + ((var_eot.StartsWith("-") ? "-" : "") + (new System.DateTime((long)(Math.Abs(var_eot == "" ? 0 : double.Parse(var_eot, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + (" min") + ("\r\n");
+            var_tem = (var_tem) + ("OWLT: ") + ((new System.DateTime((long)((var_lt == "" ? 0 : double.Parse(var_lt, cul)) * (var_rad == "" ? 0 : double.Parse(var_rad, cul)) / 15 * TimeSpan.TicksPerHour)).ToString(timeFormat, cul))) + (" min") + ("\r\n");
             var_tem = (var_tem) + ("Distance: ") + ((var_re == "" ? 0 : double.Parse(var_re, cul)).ToString("N5".Replace("m", "M").ToLower(cul), cul)) + (" AU") + ("\r\n");
           }
           else
