@@ -906,7 +906,7 @@ namespace Telnorel
     {
       System.String var_raz = "";
       System.String var_bp = "";
-      System.String var_l_sun = "";
+      System.String var_centuries = "";
       System.String var_de = "";
       System.String var_ra = "";
       System.String var_ra0 = "";
@@ -917,15 +917,15 @@ namespace Telnorel
       try
       {
         {
-          // Here var_t is days since JD 2451545, and var_l_sun is reused as Julian centuries (days
-          // / 36525). Both are locals that hide the fields of the same names.
+          // Here var_t is days since JD 2451545, a local that hides the field of the same name, and
+          // var_centuries is Julian centuries (days / 36525).
           var_t = ((var_jd == "" ? 0 : double.Parse(var_jd, cul)) - 2451545).ToString(cul) + "";
-          var_l_sun = (((var_t == "" ? 0 : double.Parse(var_t, cul)) / 36525)).ToString(cul) + "";
+          var_centuries = (((var_t == "" ? 0 : double.Parse(var_t, cul)) / 36525)).ToString(cul) + "";
           // The rotation angle grows by about 350.89° per day. _ang folds it into 0..360 before
           // the change to radians.
-          var_ra = ((double.Parse(_ang(((176.655 + 350.891983 * (var_t == "" ? 0 : double.Parse(var_t, cul))) + 0.62 * (var_l_sun == "" ? 0 : double.Parse(var_l_sun, cul))).ToString(cul)), cul) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))).ToString(cul) + "";
-          var_ra0 = ((double.Parse(_ang(((317.681 - 0.108 * (var_l_sun == "" ? 0 : double.Parse(var_l_sun, cul))) + 0.786 * (var_l_sun == "" ? 0 : double.Parse(var_l_sun, cul))).ToString(cul)), cul) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))).ToString(cul) + "";
-          var_de = ((double.Parse(_ang(((52.886 - 0.061 * (var_l_sun == "" ? 0 : double.Parse(var_l_sun, cul))) + 0.413 * (var_l_sun == "" ? 0 : double.Parse(var_l_sun, cul))).ToString(cul)), cul) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))).ToString(cul) + "";
+          var_ra = ((double.Parse(_ang(((176.655 + 350.891983 * (var_t == "" ? 0 : double.Parse(var_t, cul))) + 0.62 * (var_centuries == "" ? 0 : double.Parse(var_centuries, cul))).ToString(cul)), cul) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))).ToString(cul) + "";
+          var_ra0 = ((double.Parse(_ang(((317.681 - 0.108 * (var_centuries == "" ? 0 : double.Parse(var_centuries, cul))) + 0.786 * (var_centuries == "" ? 0 : double.Parse(var_centuries, cul))).ToString(cul)), cul) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))).ToString(cul) + "";
+          var_de = ((double.Parse(_ang(((52.886 - 0.061 * (var_centuries == "" ? 0 : double.Parse(var_centuries, cul))) + 0.413 * (var_centuries == "" ? 0 : double.Parse(var_centuries, cul))).ToString(cul)), cul) / (var_rad == "" ? 0 : double.Parse(var_rad, cul)))).ToString(cul) + "";
           // var_bp is the sine of the planetocentric latitude of the sub-Earth point, taken from
           // Mars's pole direction (var_ra0, var_de) and Earth's direction.
           var_bp = (-Math.Sin((var_de == "" ? 0 : double.Parse(var_de, cul))) * Math.Sin((var_d == "" ? 0 : double.Parse(var_d, cul))) - Math.Cos((var_de == "" ? 0 : double.Parse(var_de, cul))) * Math.Cos((var_d == "" ? 0 : double.Parse(var_d, cul))) * Math.Cos(((var_ra0 == "" ? 0 : double.Parse(var_ra0, cul)) - (var_r == "" ? 0 : double.Parse(var_r, cul))))).ToString(cul) + "";
@@ -1199,8 +1199,8 @@ namespace Telnorel
 
     /// <summary>
     /// Heliocentric place of Mars. It sets var_l_p (ecliptic longitude, radians, 0..2π), var_b_p
-    /// (latitude, radians) and var_r_p (distance, with the same scaling as var_r_sun). The locals
-    /// var_ma and var_es hide fields of the same names.
+    /// (latitude, radians) and var_r_p (distance, with the same scaling as var_r_sun). The local
+    /// var_ma hides the field of the same name.
     /// </summary>
     private System.String _marslongitude()
     {
@@ -2042,8 +2042,8 @@ namespace Telnorel
     /// </summary>
     private System.String _analogdisplay()
     {
-      System.String var_color = "";
       System.String var_h = "";
+      System.String var_color = "";
       System.String var_t = "";
       System.String var_tk = "";
 
@@ -2069,40 +2069,40 @@ namespace Telnorel
           _frmmain.drawImage(_frmmain.graphics, Other.GetBitmapFromString(_imagelist1[5]), 135, 95);
           _frmmain.drawImage(_frmmain.graphics, Other.GetBitmapFromString(_imagelist1[6]), 215, 95);
           bool bExit = false;
-          var_color = (var_seltime) + "";
+          var_h = (var_seltime) + "";
           // Picks the hour value for the selected time. The loop runs once, as in the hard-key
           // handler.
           while (true)
           {
-            if ((var_color == "0"))
+            if ((var_h == "0"))
             {
               var_tk = (var_mtc) + "";
               bExit = true;
             }
             else
             {
-              if ((var_color == "1"))
+              if ((var_h == "1"))
               {
                 var_tk = (var_rmst) + "";
                 bExit = true;
               }
               else
               {
-                if ((var_color == "2"))
+                if ((var_h == "2"))
                 {
                   var_tk = (var_lmzt) + "";
                   bExit = true;
                 }
                 else
                 {
-                  if ((var_color == "3"))
+                  if ((var_h == "3"))
                   {
                     var_tk = (var_lmst) + "";
                     bExit = true;
                   }
                   else
                   {
-                    if ((var_color == "4"))
+                    if ((var_h == "4"))
                     {
                       var_tk = (var_ltst) + "";
                       bExit = true;
@@ -2111,37 +2111,37 @@ namespace Telnorel
                 }
               }
             }
-            if (bExit || (var_color != "")) break;
+            if (bExit || (var_h != "")) break;
             else
-              var_color = "0" + "";
+              var_h = "0" + "";
           }
-          var_color = (((System.String[])var_tim)[(int)(var_seltime == "" ? 0 : double.Parse(var_seltime, cul))]) + "";
+          var_h = (((System.String[])var_tim)[(int)(var_seltime == "" ? 0 : double.Parse(var_seltime, cul))]) + "";
           timeFormat = ("tt").Replace("M", "m").Replace("S", "s").Replace("T", "t");
           // "tt" prints the AM/PM marker of the hour value, by building a DateTime from hours ×
           // TicksPerHour.
           _frmmain.drawString(_frmmain.graphics, new System.DateTime((long)((var_tk == "" ? 0 : double.Parse(var_tk, cul)) * TimeSpan.TicksPerHour)).ToString(timeFormat, cul) + "", 7, 167, 61, 400, 400, Color.FromArgb(-3750970));
-          _frmmain.drawString(_frmmain.graphics, (var_color) + "", 7, 164, 40, 400, 400, Color.FromArgb(-3750970));
+          _frmmain.drawString(_frmmain.graphics, (var_h) + "", 7, 164, 40, 400, 400, Color.FromArgb(-3750970));
           // Hour-hand angle: 0.524 rad is about 30° per hour on a 12-hour face. The minute hand
           // uses the fractional hour × 2π, and the second hand uses that angle × 60.
-          var_color = ((((var_tk == "" ? 0 : double.Parse(var_tk, cul))) * 0.524)).ToString(cul) + "";
+          var_h = ((((var_tk == "" ? 0 : double.Parse(var_tk, cul))) * 0.524)).ToString(cul) + "";
           var_t = ((((var_tk == "" ? 0 : double.Parse(var_tk, cul))) - Math.Floor((var_tk == "" ? 0 : double.Parse(var_tk, cul)))) * (var_pi2 == "" ? 0 : double.Parse(var_pi2, cul))).ToString(cul) + "";
           var_tk = (((var_t == "" ? 0 : double.Parse(var_t, cul))) * 60).ToString(cul) + "";
           _frmmain.line(_frmmain.graphics, 175, 55, (int)(175 + Math.Sin((var_tk == "" ? 0 : double.Parse(var_tk, cul))) * 29), (int)(55 - Math.Cos((var_tk == "" ? 0 : double.Parse(var_tk, cul))) * 29), Color.FromArgb(-3750970), false, false);
           _frmmain.line(_frmmain.graphics, 175, 55, (int)(175 + Math.Sin((var_t == "" ? 0 : double.Parse(var_t, cul))) * 25), (int)(55 - Math.Cos((var_t == "" ? 0 : double.Parse(var_t, cul))) * 25), Color.FromArgb(-1), false, false);
-          _frmmain.line(_frmmain.graphics, 175, 55, (int)(175 + Math.Sin((var_color == "" ? 0 : double.Parse(var_color, cul))) * 20), (int)(55 - Math.Cos((var_color == "" ? 0 : double.Parse(var_color, cul))) * 20), Color.FromArgb(-1), false, false);
+          _frmmain.line(_frmmain.graphics, 175, 55, (int)(175 + Math.Sin((var_h == "" ? 0 : double.Parse(var_h, cul))) * 20), (int)(55 - Math.Cos((var_h == "" ? 0 : double.Parse(var_h, cul))) * 20), Color.FromArgb(-1), false, false);
           if ((var_subsun.ToLower(cul) == "true"))
           {
             // Azimuth 180° and above draws the elevation bar red, and below that draws it blue.
             if (((var_da == "" ? 0 : double.Parse(var_da, cul)) >= 180))
             {
-              var_h = (Color.FromArgb(255, 0, 0).ToArgb().ToString(cul)) + "";
+              var_color = (Color.FromArgb(255, 0, 0).ToArgb().ToString(cul)) + "";
             }
             else
             {
-              var_h = (Color.FromArgb(0, 127, 255).ToArgb().ToString(cul)) + "";
+              var_color = (Color.FromArgb(0, 127, 255).ToArgb().ToString(cul)) + "";
             }
             // 0.556 px per degree: 90° of elevation is about a 50 px bar up from y = 155.
-            _frmmain.line(_frmmain.graphics, 175, 155, 175, (int)(155 - (var_me == "" ? 0 : double.Parse(var_me, cul)) * 0.556), Color.FromArgb((int)(var_h == "" ? 0 : double.Parse(var_h, cul))), false, false);
+            _frmmain.line(_frmmain.graphics, 175, 155, 175, (int)(155 - (var_me == "" ? 0 : double.Parse(var_me, cul)) * 0.556), Color.FromArgb((int)(var_color == "" ? 0 : double.Parse(var_color, cul))), false, false);
             _frmmain.line(_frmmain.graphics, 165, (int)(155 - (var_me == "" ? 0 : double.Parse(var_me, cul)) * 0.556), 185, (int)(155 - (var_me == "" ? 0 : double.Parse(var_me, cul)) * 0.556), Color.FromArgb(-1), false, false);
             if (((var_dn == "" ? 0 : double.Parse(var_dn, cul)) > 0))
             {
@@ -2153,13 +2153,13 @@ namespace Telnorel
           {
             if (((var_eda == "" ? 0 : double.Parse(var_eda, cul)) >= 180))
             {
-              var_h = (Color.FromArgb(255, 0, 0).ToArgb().ToString(cul)) + "";
+              var_color = (Color.FromArgb(255, 0, 0).ToArgb().ToString(cul)) + "";
             }
             else
             {
-              var_h = (Color.FromArgb(0, 127, 255).ToArgb().ToString(cul)) + "";
+              var_color = (Color.FromArgb(0, 127, 255).ToArgb().ToString(cul)) + "";
             }
-            _frmmain.line(_frmmain.graphics, 175, 155, 175, (int)(155 - (var_eme == "" ? 0 : double.Parse(var_eme, cul)) * 0.556), Color.FromArgb((int)(var_h == "" ? 0 : double.Parse(var_h, cul))), false, false);
+            _frmmain.line(_frmmain.graphics, 175, 155, 175, (int)(155 - (var_eme == "" ? 0 : double.Parse(var_eme, cul)) * 0.556), Color.FromArgb((int)(var_color == "" ? 0 : double.Parse(var_color, cul))), false, false);
             _frmmain.line(_frmmain.graphics, 165, (int)(155 - (var_eme == "" ? 0 : double.Parse(var_eme, cul)) * 0.556), 185, (int)(155 - (var_eme == "" ? 0 : double.Parse(var_eme, cul)) * 0.556), Color.FromArgb(-1), false, false);
             if (((var_edn == "" ? 0 : double.Parse(var_edn, cul)) > 0))
             {
